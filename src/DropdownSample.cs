@@ -1,0 +1,25 @@
+using TMPro;
+using UnityEngine;
+
+public class DropdownSample : MonoBehaviour
+{
+    [SerializeField]
+    private TextMeshProUGUI text;
+
+    [SerializeField]
+    private TMP_Dropdown dropdownWithoutPlaceholder = null;
+
+    [SerializeField]
+    private TMP_Dropdown dropdownWithPlaceholder = null;
+
+    public void OnButtonClick()
+    {
+        // Only the placeholder dropdown is checked; a value of -1 there means nothing is chosen
+        // yet.
+        text.text = dropdownWithPlaceholder.value > -1
+            ? "Selected values:\n" +
+            dropdownWithoutPlaceholder.value + " - " +
+            dropdownWithPlaceholder.value
+            : "Error: Please make a selection";
+    }
+}
