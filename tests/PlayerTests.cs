@@ -156,38 +156,42 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void HitsCostLivesAndTheLastOneRespawnsAtTheCheckpointLater()
+    public void EachHitCostsALifeAndTheLastOneRespawnsAtTheCheckpointLater()
     {
         var checkpoint = Tagged("checkpoint");
         checkpoint.transform.position = new Vector3(5f, 2f, 0f);
         Run(0.1f);
         Enter(level.player, checkpoint);
-        Level.Contact(level.player, Tagged("enemy"));
-        Run(0.1f);
-        Assert.Equal(2, level.respawn.lifes);
-        Assert.False(level.respawn.affiVie3.activeSelf);
-        Level.Contact(level.player, Tagged("bulletE"));
-        Run(0.1f);
-        Assert.False(level.respawn.affiVie2.activeSelf);
-
-        Body.velocity = new Vector2(3f, 0f);
-        Level.Contact(level.player, Tagged("pique"));
         var animator = level.player.GetComponent<Animator>();
-        Assert.True(level.inputLocked.value);
-        Assert.True(animator.GetBool("isDead"));
-        Assert.Equal(Vector2.zero, Body.velocity);
-        Assert.Equal(0f, Body.gravityScale);
-        Assert.Equal(3, level.respawn.lifes);
+        int deaths = 0;
+        foreach (var tag in new[] { "enemy", "bulletE", "pique" })
+        {
+            Level.Contact(level.player, Tagged(tag));
+            Run(0.1f);
+            Assert.Equal(2, level.respawn.lifes);
+            Assert.False(level.respawn.affiVie3.activeSelf);
+            Level.Contact(level.player, Tagged(tag));
+            Run(0.1f);
+            Assert.False(level.respawn.affiVie2.activeSelf);
 
-        Run(0.75f);
-        Assert.True(animator.GetBool("isDead"));
-        Run(0.1f);
-        Assert.Equal(new Vector3(5f, 2f, 0f), Position);
-        Assert.False(level.inputLocked.value);
-        Assert.False(animator.GetBool("isDead"));
-        Assert.Equal(1f, Body.gravityScale);
-        Assert.Equal(1, level.deaths.value);
-        Assert.True(level.respawn.affiVie3.activeSelf);
+            Body.velocity = new Vector2(3f, 0f);
+            Level.Contact(level.player, Tagged(tag));
+            Assert.True(level.inputLocked.value);
+            Assert.True(animator.GetBool("isDead"));
+            Assert.Equal(Vector2.zero, Body.velocity);
+            Assert.Equal(0f, Body.gravityScale);
+            Assert.Equal(3, level.respawn.lifes);
+
+            Run(0.75f);
+            Assert.True(animator.GetBool("isDead"));
+            Run(0.1f);
+            Assert.Equal(new Vector3(5f, 2f, 0f), Position);
+            Assert.False(level.inputLocked.value);
+            Assert.False(animator.GetBool("isDead"));
+            Assert.Equal(1f, Body.gravityScale);
+            Assert.Equal(++deaths, level.deaths.value);
+            Assert.True(level.respawn.affiVie3.activeSelf);
+        }
     }
 
     [Fact]
