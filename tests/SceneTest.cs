@@ -17,7 +17,9 @@ public abstract class SceneTest
         SceneManager.LoadScene("Test");
         Time.timeScale = 1f;
         Input.SetAxis("Horizontal", 0f);
-        PlayerPrefs.path = Path.GetTempFileName();
+        string prefs = Path.Combine(Path.GetTempPath(), "PlayerPrefs-tests.txt");
+        File.Delete(prefs);
+        PlayerPrefs.path = prefs;
     }
 
     /// <summary>
