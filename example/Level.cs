@@ -154,6 +154,11 @@ public class Level
     public static IntReference Counter() => ScriptableObject.CreateInstance<IntReference>();
 
     /// <summary>
+    /// Reports the other object entering the trigger, as Unity's physics would.
+    /// </summary>
+    public static void Enter(GameObject trigger, GameObject other) => trigger.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
+
+    /// <summary>
     /// Reports a collision to both objects, as Unity's physics would.
     /// </summary>
     public static void Contact(GameObject a, GameObject b)

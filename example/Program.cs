@@ -18,11 +18,11 @@ static class Program
             switch (frame)
             {
                 case 5: Input.PressKey(KeyCode.Space); break;
-                case 10: level.enemy.SendMessage("OnTriggerEnter2D", level.playerCollider); break;
+                case 10: Level.Enter(level.enemy, level.player); break;
                 case 30: Input.mouseScrollDelta = Vector2.up; break;
                 case 40: Input.PressKey(KeyCode.Mouse0); break;
-                case 50: level.firefly.SendMessage("OnTriggerEnter2D", level.playerCollider); break;
-                case 110: level.relic.SendMessage("OnTriggerEnter2D", level.playerCollider); break;
+                case 50: Level.Enter(level.firefly, level.player); break;
+                case 110: Level.Enter(level.relic, level.player); break;
                 case 155: Level.Contact(level.player, GameObject.FindGameObjectWithTag("bulletE")); break;
                 case 158: Level.Contact(level.enemy, GameObject.FindGameObjectWithTag("bigbullet")); break;
                 case 180: Input.SetAxis("Horizontal", 0f); break;

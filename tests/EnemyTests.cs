@@ -12,7 +12,7 @@ public class EnemyTests : SceneTest
         level.player.transform.position = new Vector3(10f, 0f, 0f);
         Run(0.1f);
         Assert.Equal(fly.detectZoneSize, ((BoxCollider2D)fly.detectZone).size);
-        Enter(level.enemy, level.player);
+        Level.Enter(level.enemy, level.player);
         Run(0.1f);
         Assert.Equal(-1f, level.enemy.transform.localScale.x);
         Assert.Equal(180f, fly.posShoot.rotation.eulerAngles.y);
@@ -122,7 +122,7 @@ public class EnemyTests : SceneTest
         Assert.False(fly.activeSelf);
         Assert.True(platform.activeSelf);
 
-        Enter(platform, Tagged("Player"));
+        Level.Enter(platform, Tagged("Player"));
         Run(2.1f);
         Assert.True(platform.activeSelf);
         Run(0.2f);

@@ -78,9 +78,9 @@ public class PlayerTests : SceneTest
     [Fact]
     public void OnlyATeleportTriggerLoadsTheNextScene()
     {
-        Enter(level.player, Tagged("Untagged"));
+        Level.Enter(level.player, Tagged("Untagged"));
         Assert.Equal("LD_GameJam", SceneManager.GetActiveScene().name);
-        Enter(level.player, Tagged("TP"));
+        Level.Enter(level.player, Tagged("TP"));
         Assert.Equal("Cinématique2", SceneManager.GetActiveScene().name);
     }
 
@@ -161,7 +161,7 @@ public class PlayerTests : SceneTest
         var checkpoint = Tagged("checkpoint");
         checkpoint.transform.position = new Vector3(5f, 2f, 0f);
         Run(0.1f);
-        Enter(level.player, checkpoint);
+        Level.Enter(level.player, checkpoint);
         var animator = level.player.GetComponent<Animator>();
         int deaths = 0;
         foreach (var tag in new[] { "enemy", "bulletE", "pique" })
@@ -208,13 +208,13 @@ public class PlayerTests : SceneTest
     [Fact]
     public void PlayerPicksUpFirefliesAndRelics()
     {
-        Enter(level.firefly, Tagged("enemy"));
-        Enter(level.relic, Tagged("enemy"));
+        Level.Enter(level.firefly, Tagged("enemy"));
+        Level.Enter(level.relic, Tagged("enemy"));
         Run(0.1f);
         Assert.True(level.firefly != null && level.relic != null);
 
-        Enter(level.firefly, level.player);
-        Enter(level.relic, level.player);
+        Level.Enter(level.firefly, level.player);
+        Level.Enter(level.relic, level.player);
         Run(0.1f);
         Assert.Equal(1, level.fireflies.value);
         Assert.Equal(1, level.relics.value);

@@ -37,8 +37,6 @@ public abstract class SceneTest
         Engine.Frame(1f / 60f);
     }
 
-    protected static void Enter(GameObject trigger, GameObject other) => trigger.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
-
     protected static GameObject Tagged(string tag)
     {
         var obj = new GameObject(tag) { tag = tag };
