@@ -139,6 +139,7 @@ public class AIBasicFly : MonoBehaviour
         {
             Debug.Log("Stopped shooting.");
             isShooting = false;
+            CancelInvoke(nameof(StartShootingAfterDelay));
             CancelInvoke("Shooting");
         }
     }

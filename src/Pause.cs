@@ -35,7 +35,6 @@ public class Pause : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            audioManager.PlaySFX(audioManager.bouton);
             // Escape only opens the menu; leaving the pause goes through the Play button.
             EnPause();
         }

@@ -149,6 +149,10 @@ public class Shoot : MonoBehaviour
             shoottrue = true;
             PlayerAnimator.SetBool("isAttacking", false);
         }
+        else if (shoottrue)
+        {
+            PlayerAnimator.SetBool("isAttacking", false);
+        }
     }
 
     IEnumerator Shooting2() // Attaque Orange
@@ -170,6 +174,10 @@ public class Shoot : MonoBehaviour
             shoottrue = true;
             PlayerAnimator.SetBool("isAttacking", false);
         }
+        else if (shoottrue)
+        {
+            PlayerAnimator.SetBool("isAttacking", false);
+        }
     }
     IEnumerator Shooting3() // Attaque Verte
     {
@@ -185,6 +193,10 @@ public class Shoot : MonoBehaviour
             audioManager.PlaySFX(audioManager.bubbleshoot);
             yield return new WaitForSeconds(recharge);
             shoottrue = true;
+            PlayerAnimator.SetBool("isAttacking", false);
+        }
+        else if (shoottrue)
+        {
             PlayerAnimator.SetBool("isAttacking", false);
         }
     }

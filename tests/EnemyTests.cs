@@ -34,6 +34,22 @@ public class EnemyTests : SceneTest
         GameObject.Destroy(bullet);
         Run(1.5f);
         Assert.Null(GameObject.FindGameObjectWithTag("bulletE"));
+
+        // Back in the zone before the first shot's delay: one cycle only.
+        Level.Enter(level.enemy, level.player);
+        Run(1f);
+        level.enemy.SendMessage("OnTriggerExit2D", level.playerCollider);
+        Run(0.1f);
+        Level.Enter(level.enemy, level.player);
+        var shots = new HashSet<GameObject>();
+        for (int frame = 0; frame < 210; frame++)
+        {
+            Engine.Frame(1f / 60f);
+            var shot = GameObject.FindGameObjectWithTag("bulletE");
+            if (shot != null && shots.Add(shot))
+                GameObject.Destroy(shot);
+        }
+        Assert.Equal(2, shots.Count);
     }
 
     [Fact]

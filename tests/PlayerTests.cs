@@ -153,6 +153,9 @@ public class PlayerTests : SceneTest
         Press(KeyCode.Mouse0);
         Run(0.5f);
         Assert.Null(GameObject.FindGameObjectWithTag("bullet"));
+        Time.timeScale = 1f;
+        Run(0.1f);
+        Assert.False(level.player.GetComponent<Animator>().GetBool("isAttacking"));
     }
 
     [Fact]
