@@ -30,7 +30,7 @@ public class Shoot : MonoBehaviour
     /// <summary>
     /// Multiplies the bullet velocity along x.
     /// </summary>
-    private int i; // 1 -> à droite ; -1 -> à gauche
+    private int direction; // 1 -> à droite ; -1 -> à gauche
 
     private bool shoottrue = true;   // Vrai -> le joueur peut shoot
 
@@ -70,13 +70,13 @@ public class Shoot : MonoBehaviour
         // GESTION DES POSITIONS DE TIR EN FONCTION DU COTE
         if (horizontalInput >= 0)
         {
-            i = 1;
+            direction = 1;
             bulletSpawnpoint = toto;
             bigBulletSpawnPoint = totoGros;
         }
         else
         {
-            i = -1;
+            direction = -1;
             bulletSpawnpoint = totoLeft;
             bigBulletSpawnPoint = totoGrosLeft;
         }
@@ -141,7 +141,7 @@ public class Shoot : MonoBehaviour
             shoottrue = false;
             // Instanciation de la balle d'attaque bleue
             GameObject Spawn_Balle = Instantiate(balle, bulletSpawnpoint.position, transform.rotation);
-            Spawn_Balle.GetComponent<Rigidbody2D>().velocity = new Vector2(i * 1, 0) * speed;
+            Spawn_Balle.GetComponent<Rigidbody2D>().velocity = new Vector2(direction * 1, 0) * speed;
             time = time - 1;
             audioManager.PlaySFX(audioManager.bubbleshoot);
             // Scaled time, so the cooldown is frozen during a pause.
@@ -168,7 +168,7 @@ public class Shoot : MonoBehaviour
             yield return new WaitForSeconds(rechargeGrosseBulle);
             // Instanciation de la balle d'attaque orange
             GameObject Spawn_Balle = Instantiate(balleGrosse, bigBulletSpawnPoint.position, transform.rotation);
-            Spawn_Balle.GetComponent<Rigidbody2D>().velocity = new Vector2(i * 1, 0) * speed;
+            Spawn_Balle.GetComponent<Rigidbody2D>().velocity = new Vector2(direction * 1, 0) * speed;
             audioManager.PlaySFX(audioManager.bubbleshoot);
             yield return new WaitForSeconds(recharge);
             shoottrue = true;
@@ -189,7 +189,7 @@ public class Shoot : MonoBehaviour
             GameObject Spawn_Balle = Instantiate(balle, bulletSpawnpoint.position, transform.rotation);
             // Diagonal shot: going right with speed 5 the velocity is (5, 5), about 7.07 units/s,
             // faster than the flat shots.
-            Spawn_Balle.GetComponent<Rigidbody2D>().velocity = new Vector2(i * 1, 1) * speed;
+            Spawn_Balle.GetComponent<Rigidbody2D>().velocity = new Vector2(direction * 1, 1) * speed;
             audioManager.PlaySFX(audioManager.bubbleshoot);
             yield return new WaitForSeconds(recharge);
             shoottrue = true;
